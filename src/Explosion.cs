@@ -72,13 +72,15 @@ namespace BombsFun
                     // bomb can be planted.
                     if(bombVehicle != null) // Detonate a bomb in a vehicle
                     {
-                        bombVehicle.Explode();
+                        if(bombVehicle.Exists()){
+                            bombVehicle.Explode();
+                            drawBoom = "vehicle";
+                        }
                         bombsRemaining = bombsRemaining + 1;
-                        drawBoom = "vehicle";
                         bombVehicle = null;
                         // The blip is deleted only when markers are on, matching the branches that
                         // attach it.
-                        if(drawBlip == true) bombBlip.Delete();
+                        if(drawBlip == true && bombBlip.Exists()) bombBlip.Delete();
                     }else if(bombPosition != new Vector3(0f,0f,0f)){
                         World.AddExplosion(groundBomb.Position);
                         bombsRemaining = bombsRemaining + 1;

@@ -1,5 +1,5 @@
-// Stand-in for the game's .NET script API (namespace GTA), written from what src/Explosion.cs
-// calls. The game itself can't run here: each thing a script makes happen in it is printed as one line.
+// Stand-in for the game's .NET script API (namespace GTA), written from what src/Explosion.cs calls:
+// each thing a script makes happen in the game is printed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +40,7 @@ namespace GTA
         public int Interval = 100;
         public SettingsFile Settings;
         public Player Player { get { return Player.Local; } }
-        private int waited = 0;
+        private int waited;
 
         protected Script(){
             // The settings file is named after the script's assembly and lies beside it.
@@ -53,10 +53,10 @@ namespace GTA
         }
     }
 
-    /// <summary>An ini file: [SECTION] lines, then NAME=value lines.</summary>
+    /// <summary>An ini file.</summary>
     public class SettingsFile
     {
-        private Dictionary<string, string> values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, string> values = new Dictionary<string, string>();
 
         public SettingsFile(string path){
             string section = "";
@@ -85,7 +85,7 @@ namespace GTA
 
     public class Player
     {
-        /// <summary>The one player; the host makes him anew for each game.</summary>
+        /// <summary>The host makes him anew for each game.</summary>
         public static Player Local = new Player();
         public Ped Character = new Ped();
         public Vehicle LastVehicle;
@@ -101,8 +101,10 @@ namespace GTA
     public class Vehicle
     {
         public string Name;
-        public Blip AttachBlip(){ return new Blip("vehicle " + Name); }
-        public void Explode(){ Console.WriteLine("Vehicle " + Name + " explodes."); }
+        internal bool removed;
+        public bool Exists(){ return !removed; }
+        public Blip AttachBlip(){ return new Blip("vehicle " + Name) { owner = this }; }
+        public void Explode(){ if(removed) throw new InvalidOperationException(); Console.WriteLine("Vehicle " + Name + " explodes."); }
     }
 
     public class Object
@@ -115,6 +117,7 @@ namespace GTA
     public class Blip
     {
         private string target;
+        internal Vehicle owner;
         public BlipColor Color;
         public Blip(string target){ this.target = target; }
         public BlipDisplay Display {
@@ -123,7 +126,8 @@ namespace GTA
                 else Console.WriteLine("Blip " + Color + " " + value + " on " + target + ".");
             }
         }
-        public void Delete(){ Console.WriteLine("Blip on " + target + " deleted."); }
+        public bool Exists(){ return owner == null || owner.Exists(); }
+        public void Delete(){ if(!Exists()) throw new InvalidOperationException(); Console.WriteLine("Blip on " + target + " deleted."); }
     }
 
     public static class World
@@ -142,6 +146,6 @@ namespace GTA
 
 namespace GTA.Native
 {
-    /// <summary>Empty: the script only names the namespace.</summary>
+    // The script only names this namespace.
     public static class Function { }
 }

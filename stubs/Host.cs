@@ -15,7 +15,7 @@ namespace GTA
         }
 
         /// <summary>
-        /// Keys by name, enter NAME, leave, goto X Y Z and wait N (seconds); a frame after each line.
+        /// Keys by name, enter NAME, leave, remove (the last vehicle), goto X Y Z and wait N (seconds); a frame after each line.
         /// </summary>
         public static void Run(string assemblyPath, TextReader input){
             Player.Local = new Player();
@@ -31,6 +31,7 @@ namespace GTA
                 try {
                     if(words[0] == "enter" && words.Length > 1) player.CurrentVehicle = Player.Local.LastVehicle = new Vehicle { Name = line.Substring(6) };
                     else if(line == "leave") player.CurrentVehicle = null;
+                    else if(line == "remove" && Player.Local.LastVehicle != null) Player.Local.LastVehicle.removed = true;
                     else if(words[0] == "goto" && words.Length == 4) player.Position = new Vector3(float.Parse(words[1]), float.Parse(words[2]), float.Parse(words[3]));
                     else if(words[0] == "wait" && words.Length == 2) foreach(Script s in scripts) s.Wait(int.Parse(words[1]) * 1000);
                     else if(Enum.TryParse(line, out key)) foreach(Script s in scripts) s.Press(key);

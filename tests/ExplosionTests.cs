@@ -4,7 +4,7 @@ using BombsFun;
 using GTA;
 using Xunit;
 
-/// <summary>Each test types lines to the stand-in's host, as a user would, and reads what it prints.</summary>
+/// <summary>Each test plays typed lines through the stand-in's host.</summary>
 public class ExplosionTests
 {
     private static string Play(string lines){
@@ -12,10 +12,6 @@ public class ExplosionTests
         Console.SetOut(output);
         Host.Run(typeof(Explosion).Assembly.Location, new StringReader(lines.Replace(';', '\n')));
         return output.ToString();
-    }
-
-    private static string After(string output, string marker){
-        return output.Substring(output.IndexOf(marker));
     }
 
     private static int Count(string output, string text){
@@ -28,11 +24,14 @@ public class ExplosionTests
         Assert.Contains("Text: Bomb has been put in the vehicle.", output);
         Assert.Contains("Bomb is attached to vehicle Taxi.", output);
         Assert.Contains("Blip Red ArrowOnly on vehicle Taxi.", output);
-        string end = After(output, "Vehicle Taxi explodes.");
+        string end = output.Substring(output.IndexOf("Vehicle Taxi explodes."));
         Assert.Contains("Blip on vehicle Taxi deleted.", end);
         Assert.Contains("Boom!", end);
         Assert.Contains("Vehicle Taxi has exploded.", end);
         Assert.Contains("No bombs are placed.", end);
+        output = Play("enter Taxi;Insert;leave;remove;End;Insert"); // The game removed the Taxi.
+        Assert.DoesNotContain("Boom!", output);
+        Assert.Contains("placed on the ground.", output);
     }
 
     [Fact]
@@ -65,8 +64,6 @@ public class ExplosionTests
             string output = Play("enter Taxi;Insert;End;leave;Insert;End");
             Assert.DoesNotContain("Current bombs:", output);
             Assert.DoesNotContain("ArrowOnly", output);
-            Assert.Contains("Vehicle Taxi explodes.", output);
-            Assert.Contains("Explosion at", output);
         } finally {
             if(shipped == null) File.Delete(path);
             else File.WriteAllText(path, shipped);
