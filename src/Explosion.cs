@@ -112,19 +112,19 @@ namespace BombsFun
         {
             e.Graphics.Scaling = FontScaling.ScreenUnits;
             if(drawBoom == "vehicle"){ // Check how explosion happened
-                e.Graphics.DrawText("Boom!", 0.4f, 0.9f, Color.FromArgb(0xff, 0xff, 0x63, 0x47));
-                e.Graphics.DrawText("Vehicle " + boomName + " has exploded.", 0.45f, 0.9f, Color.FromArgb(0xff, 0xff, 0xff, 0xff));
+                e.Graphics.DrawText("Boom!", 0.4f, 0.9f, Color.Tomato);
+                e.Graphics.DrawText("Vehicle " + boomName + " has exploded.", 0.45f, 0.9f, Color.White);
             }else if(drawBoom == "position"){
-                e.Graphics.DrawText("Boom!", 0.4f, 0.9f, Color.FromArgb(0xff, 0xff, 0x63, 0x47));
-                e.Graphics.DrawText("Bomb placed on the ground has exploded.", 0.45f, 0.9f, Color.FromArgb(0xff, 0xff, 0xff, 0xff));
+                e.Graphics.DrawText("Boom!", 0.4f, 0.9f, Color.Tomato);
+                e.Graphics.DrawText("Bomb placed on the ground has exploded.", 0.45f, 0.9f, Color.White);
             }
             if(drawBombs == true){
-                e.Graphics.DrawText("Current bombs:", 0.75f, 0.95f, Color.FromArgb(0xff, 0xff, 0x63, 0x47));
+                e.Graphics.DrawText("Current bombs:", 0.75f, 0.95f, Color.Tomato);
                 // A count of 1 or more means nothing is planted; otherwise a non-null vehicle
                 // tells the two placement kinds apart.
-                if(bombsRemaining >= 1) e.Graphics.DrawText("No bombs are placed.", 0.75f, 0.97f, Color.FromArgb(0xff, 0xff, 0xff, 0xff));
-                else if(bombVehicle != null) e.Graphics.DrawText("Bomb is attached to vehicle " + boomName + ".", 0.75f, 0.97f, Color.FromArgb(0xff, 0xff, 0xff, 0xff));
-                else e.Graphics.DrawText("Bomb is placed on the ground.", 0.75f, 0.97f, Color.FromArgb(0xff, 0xff, 0xff, 0xff));
+                if(bombsRemaining >= 1) e.Graphics.DrawText("No bombs are placed.", 0.75f, 0.97f, Color.White);
+                else if(bombVehicle != null) e.Graphics.DrawText("Bomb is attached to vehicle " + boomName + ".", 0.75f, 0.97f, Color.White);
+                else e.Graphics.DrawText("Bomb is placed on the ground.", 0.75f, 0.97f, Color.White);
             }
         }
     }
